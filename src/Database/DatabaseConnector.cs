@@ -1,0 +1,10 @@
+namespace MeldaLix.Database
+{
+    class DatabaseConnector
+    {
+        public DatabaseConnector() 
+        {
+        }
+
+    }
+}
