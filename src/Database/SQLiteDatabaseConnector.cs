@@ -24,7 +24,7 @@ namespace MeldaLix.database
         public SQLiteDatabaseConnector()
         {
             //adding dbPath to wtring concatenation
-            connectionString = "Data Source =" + dBPath + "\\database\\OBROTRADatabase.db";
+            connectionString = "Data Source =" + Path.Combine(dBPath, "database", "OBROTRADatabase.db");
             conn = new SQLiteConnection(connectionString);
             conn.Open();
         }

@@ -9,8 +9,9 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using MeldaLix.ConceptClasses.Container;
-using MeldaLix.products;
 using MeldaLix.userInterface;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -108,6 +109,50 @@ namespace MeldaLix.UserInterface
                 System.Windows.MessageBox.Show("Bitte geben sie einen korrekten Pfad an", "Fehler");
             };
 
+        }
+
+        /// <summary>
+        /// Writes the rows of the CSV export into a new Excel workbook (XLS), one cell a value.
+        /// </summary>
+        private void buttonExportToXLSOnClick(object sender, RoutedEventArgs e)
+        {
+            var savepath = new System.Windows.Forms.SaveFileDialog();
+            savepath.Filter = "XLS-Dateien|*.xls";
+            savepath.Title = "XLS-Datei speichern";
+            savepath.ShowDialog();
+            String location = savepath.FileName;
+
+            if (location != "")
+            {
+                HSSFWorkbook workbook = new HSSFWorkbook();
+                ISheet sheet = workbook.CreateSheet("Berechnung");
+                IRow row = sheet.CreateRow(0);
+                string[] header = { "ElementID", "Produkttyp", "Steinmenge", "Mörtelmenge", "Länge", "Breite", "Höhe" };
+                for (int i = 0; i < header.Length; i++)
+                {
+                    row.CreateCell(i).SetCellValue(header[i]);
+                }
+                foreach (CalculationListElement qi in walls)
+                {
+                    row = sheet.CreateRow(sheet.LastRowNum + 1);
+                    row.CreateCell(0).SetCellValue(qi.elementId.ToString());
+                    row.CreateCell(1).SetCellValue(qi.productType.Trim());
+                    row.CreateCell(2).SetCellValue(qi.stoneAmount);
+                    row.CreateCell(3).SetCellValue(qi.plasterAmount);
+                    row.CreateCell(4).SetCellValue(qi.length);
+                    row.CreateCell(5).SetCellValue(qi.width);
+                    row.CreateCell(6).SetCellValue(qi.height);
+                }
+                using (FileStream stream = new FileStream(location, FileMode.Create))
+                {
+                    workbook.Write(stream);
+                }
+                TaskDialog.Show("Erfolg", "Export erfolgreich. Datei gespeichtert unter: " + location);
+            }
+            else
+            {
+                System.Windows.MessageBox.Show("Bitte geben sie einen korrekten Pfad an", "Fehler");
+            }
         }
 
         /// <summary>

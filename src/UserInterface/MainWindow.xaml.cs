@@ -778,6 +778,31 @@ namespace MeldaLix.UserInterface
         }
 
         /*
+         * Method to bind the shared parameters of the add-in's parameter file to the walls of the document
+         */
+        public void createSharedParameters(Autodesk.Revit.DB.Document doc, Application app)
+        {
+            app.SharedParametersFilename = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "OBROTRASharedParameters.txt");
+            DefinitionFile definitionFile = app.OpenSharedParameterFile();
+            CategorySet walls = new CategorySet();
+            walls.Insert(doc.Settings.Categories.get_Item(BuiltInCategory.OST_Walls));
+
+            using (Transaction t = new Transaction(doc, "Create Shared Parameters"))
+            {
+                t.Start();
+                foreach (DefinitionGroup group in definitionFile.Groups)
+                {
+                    foreach (Definition definition in group.Definitions)
+                    {
+                        //Insert leaves a parameter that the document binds already as it is
+                        doc.ParameterBindings.Insert(definition, new InstanceBinding(walls));
+                    }
+                }
+                t.Commit();
+            }
+        }
+
+        /*
          * Method to select several elements
          */
         public List<Element> getSelectElements(UIDocument uidoc, Autodesk.Revit.DB.Document doc)
