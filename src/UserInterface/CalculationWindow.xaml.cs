@@ -45,7 +45,7 @@ namespace MeldaLix.UserInterface
         /// </summary>
         private static string[] scheduleParameters =
         {
-            "Typ", " Länge ", "Fläche", "Nicht verknüpfte Höhe", "KS_ID",
+            "Typ", "Länge", "Fläche", "Nicht verknüpfte Höhe", "KS_ID",
             "Abmessung_Länge l", "Abmessung_Breite b", "Abmessung_Höhe h",
             "Rohdichteklasse RDK", "Bauteiltyp_aktuelle Nutzung", "Produktyp",
             "Steinfestigkeitsklasse SFK", "Wärmeleitfähigkeit", "KS_Mörtelbedarf",
@@ -68,8 +68,6 @@ namespace MeldaLix.UserInterface
             this.listViewCalculation.Items.Clear();
             foreach (CalculationListElement item in walls)
             {
-                // The ListView defines no columns or template, so WPF shows each row as the
-                // element's ToString() text.
                 this.listViewCalculation.Items.Add(item);
             }
         }
