@@ -130,7 +130,6 @@ namespace Autodesk.Revit.DB
         private readonly Dictionary<object, Parameter> parameters = new Dictionary<object, Parameter>();
 
         public ElementId Id { get; internal set; } = ElementId.InvalidElementId;
-        public Document Document { get; internal set; }
         public virtual string Name { get; set; }
         public Category Category { get; internal set; }
         public ElementId OwnerViewId { get; internal set; } = ElementId.InvalidElementId;
@@ -230,7 +229,6 @@ namespace Autodesk.Revit.DB
         public T Add<T>(T element) where T : Element
         {
             element.Id = new ElementId(elements.Count + 1);
-            element.Document = this;
             elements.Add(element);
             return element;
         }
