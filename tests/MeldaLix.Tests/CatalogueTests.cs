@@ -89,6 +89,26 @@ namespace MeldaLix.Tests
         }
 
         [Fact]
+        public void CommaDecimalsOfAGermanSystemReadBackWithTheirDecimals()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                insertStone("2;KS-L 8DF;248;240;248;12;1,4;0,7;P;P;;;;P;;;;;;1,5;0".Split(';'));
+
+                connector.readCalciumSilicateStone();
+
+                CalciumSilicateStone stone = container.getCalciumSilicateStonesContainer().Single();
+                Assert.Equal(new[] { 1.4, 0.7, 1.5 }, new[] { stone.bulkDensityClass, stone.thermalConductivity, stone.thinBedMortar });
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void ARowWithTextInANumberFieldThrowsSoTheImportSkipsIt()
         {
             Assert.Throws<FormatException>(() => new CalciumSilicateStone(row("1", "KS-R 2DF", "zwei", "115", "113", "P----------", "1.5", "0")));
