@@ -44,7 +44,7 @@ namespace MeldaLix
 
                 while (existingWindow.ShowDialog() == true)
                 {
-                    existingWindow.Show();
+                    existingWindow = new SearchWindow(selectedElements);
                 }
                 
             }
@@ -56,7 +56,7 @@ namespace MeldaLix
 
                 while (import.ShowDialog() == true)
                 {
-                    import.Show();
+                    import = new ImportWindow();
 
 
                 }

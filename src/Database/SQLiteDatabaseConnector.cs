@@ -65,7 +65,7 @@ namespace MeldaLix.database
             using (SQLiteCommand command = new SQLiteCommand(sql, conn))
             {
                 //create reader
-                SQLiteDataReader reader = command.ExecuteReader();
+                using (SQLiteDataReader reader = command.ExecuteReader())
                 while (reader.Read())
                 {
                     //stroing data into temporary stone objekt

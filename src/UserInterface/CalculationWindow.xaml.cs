@@ -85,9 +85,8 @@ namespace MeldaLix.UserInterface
 
             if (location != "")
             {
-                // Opens the file in append mode with UTF-8 encoding, so writing to an existing
-                // file adds another header and rows after its content.
-                using (StreamWriter writetext = new StreamWriter(@location, true, System.Text.Encoding.UTF8))
+                // Opens the file with UTF-8 encoding and replaces an existing file's content.
+                using (StreamWriter writetext = new StreamWriter(@location, false, System.Text.Encoding.UTF8))
                 {
                     writetext.WriteLine("ElementID; Produkttyp; Steinmenge; Mörtelmenge; Länge; Breite; Höhe");
                     foreach (CalculationListElement qi in walls)

@@ -4,7 +4,7 @@
  * whatever path that box holds, so a typed path works as well. Each row is sorted by whether the
  * fields at index 5 and 8 are filled, then passed to the matching stone constructor and insert
  * method. When the overwrite box is ticked, the tables and the BasicStoneContainer singleton are
- * cleared before the file is opened.
+ * cleared once the file is open.
  */
 using System;
 using Autodesk.Revit.DB;
@@ -43,14 +43,7 @@ namespace MeldaLix.UserInterface
             BasicStone element;
             SQLiteDatabaseConnector databaseConnector = new SQLiteDatabaseConnector();
             BasicStoneContainer basicstoneContainer = BasicStoneContainer.Instance;
-
-            // IsChecked is a nullable bool, so comparing with true treats an undetermined state
-            // like unchecked.
-            if (checkBoxOverRideData.IsChecked == true)
-            {
-                databaseConnector.deleteAllTableData();
-                basicstoneContainer.clearAllContainers();
-            }
+            TextFieldParser parser = null;
 
             string filePath = textBoxFilepath.Text;
 
@@ -58,8 +51,16 @@ namespace MeldaLix.UserInterface
             {
                 long currentRow = 0;
                 // A missing or unreadable path throws here and ends in the outer catch, so no rows
-                // are inserted.
-                TextFieldParser parser = new TextFieldParser(filePath);
+                // are inserted or deleted.
+                parser = new TextFieldParser(filePath);
+
+                // IsChecked is a nullable bool, so comparing with true treats an undetermined state
+                // like unchecked.
+                if (checkBoxOverRideData.IsChecked == true)
+                {
+                    databaseConnector.deleteAllTableData();
+                    basicstoneContainer.clearAllContainers();
+                }
                 // Lines starting with "#" are skipped and never reach the row classification
                 // below.
                 parser.CommentTokens = new string[] { "#" };
@@ -128,6 +129,10 @@ namespace MeldaLix.UserInterface
                 // before the failure remain in the database.
                 System.Windows.MessageBox.Show("Die ausgewälte Datei lässt sich nicht importieren!", "Fehler");
                 return;
+            }
+            finally
+            {
+                parser?.Close();
             }
 
             databaseConnector.readCalciumSilicateStone();

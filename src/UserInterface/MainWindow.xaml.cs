@@ -529,7 +529,7 @@ namespace MeldaLix.UserInterface
             ImportWindow importWindow = new ImportWindow();
             while (importWindow.ShowDialog() == true)
             {
-                importWindow.Show();
+                importWindow = new ImportWindow();
             }
 
             if (Title.Equals("Favoriten"))
@@ -598,7 +598,7 @@ namespace MeldaLix.UserInterface
                             try
                             {
                                 //check if the walls have the same size
-                                if (oldWidth != width)
+                                if (Math.Round(oldWidth / 0.00328084) != selectedStone.thickness)
                                 {
                                     if (MessageBox.Show("Der ausgewählte Stein unterscheidet sich von der aktuellen Wandbreite. Soll die Wandbreite angepasst werden?", "Steinbreite abweichend", MessageBoxButton.YesNo, MessageBoxImage.Warning) is MessageBoxResult.Yes)
                                     {
@@ -981,7 +981,13 @@ namespace MeldaLix.UserInterface
                         string materialNameSearchString = "OBROTRA-" + selectedStone.thermalConductivity.ToString().Replace(",", ".");
 
                         var test = materialElements.Where(materialElement => materialElement.Name.Contains(materialNameSearchString));
-                        itemToBeUpdated = test.ElementAt(0);
+                        itemToBeUpdated = test.FirstOrDefault();
+                        if (itemToBeUpdated == null)
+                        {
+                            MessageBox.Show("Bitte binden sie vor der Nutzung des OBROTRA-Addins die für das OBROTRA-Addin benötigten Materialen in das Projekt ein. Hinweise dazu finden sie in der mitgelieferten Bedienungsanleitung", "OBROTRA-Materialien fehlen", MessageBoxButton.OK, MessageBoxImage.Warning);
+                            this.Close();
+                            return;
+                        }
                     }
 
                     foreach (Element selectedElement in selectedElements)
@@ -1008,7 +1014,7 @@ namespace MeldaLix.UserInterface
                                     double oldWidth = cs.GetLayerWidth(coreLayerIndex);
 
                                     //check if the walls have the same size
-                                    if (oldWidth != width)
+                                    if (Math.Round(oldWidth / 0.00328084) != selectedStone.thickness)
                                     {
                                         if (MessageBox.Show("Der ausgewählte Stein unterscheidet sich von der aktuellen Wandbreite. Soll die Wandbreite angepasst werden?", "Steinbreite abweichend", MessageBoxButton.YesNo, MessageBoxImage.Warning) is MessageBoxResult.Yes)
                                         {

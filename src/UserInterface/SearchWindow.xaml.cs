@@ -431,14 +431,14 @@ namespace MeldaLix.UserInterface
                 bool sameWallThickness = true;
                 Wall wallType = selection[0] as Wall;
                 CompoundStructure wallStructure = wallType.WallType.GetCompoundStructure();
-                int indexOfWallElement = wallStructure.GetFirstCoreLayerIndex();
-                double thickness = wallStructure.GetLayerWidth(indexOfWallElement);
+                int indexOfWallElement = wallStructure?.GetFirstCoreLayerIndex() ?? 0;
+                double thickness = wallStructure?.GetLayerWidth(indexOfWallElement) ?? 0;
                 foreach (Element element in selection)
                 {
                     wallType = element as Wall;
                     wallStructure = wallType.WallType.GetCompoundStructure();
-                    indexOfWallElement = wallStructure.GetFirstCoreLayerIndex();
-                    double comparingThickness = wallStructure.GetLayerWidth(indexOfWallElement);
+                    indexOfWallElement = wallStructure?.GetFirstCoreLayerIndex() ?? 0;
+                    double comparingThickness = wallStructure?.GetLayerWidth(indexOfWallElement) ?? 0;
                     if (thickness != comparingThickness)
                     {
                         sameWallThickness = false;
@@ -450,7 +450,7 @@ namespace MeldaLix.UserInterface
                     MainWindow window = new MainWindow(selection);
                     while (window.ShowDialog() == true)
                     {
-                        window.Show();
+                        window = new MainWindow(selection);
                     }
                 }
                 else
@@ -464,7 +464,7 @@ namespace MeldaLix.UserInterface
                         MainWindow window = new MainWindow(selection);
                         while (window.ShowDialog() == true)
                         {
-                            window.Show();
+                            window = new MainWindow(selection);
                         }
                     }
                 }
