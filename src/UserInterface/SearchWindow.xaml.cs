@@ -145,8 +145,7 @@ namespace MeldaLix.UserInterface
             listElementcontainer = new List<SearchWindowListElement>();
             foreach (Element element in walls)
             {
-                double doubelWallThickness = ((Wall)element).Width;
-                int wallthickness = System.Convert.ToInt32(doubelWallThickness * 304.8);
+                int wallthickness = System.Convert.ToInt32(((Wall)element).Width * 304.8);
 
 
                 string[] infos = getLookUpParameter(element);
@@ -183,10 +182,10 @@ namespace MeldaLix.UserInterface
                                 element.Name,
                                 wallthickness,
                                 infos[6],
-                                infos[1].ToString(),
-                                infos[2].ToString(),
-                                infos[3].ToString(),
-                                infos[7].ToString(),
+                                infos[1],
+                                infos[2],
+                                infos[3],
+                                infos[7],
                                 infos[4],
                                 infos[8],
                                 infos[5]);
@@ -202,9 +201,9 @@ namespace MeldaLix.UserInterface
                             element.Name,
                             wallthickness,
                             infos[6],
-                            infos[1].ToString(),
-                            infos[2].ToString(),
-                            infos[3].ToString(),
+                            infos[1],
+                            infos[2],
+                            infos[3],
                             infos[7],
                             infos[4],
                             infos[8],
@@ -228,8 +227,7 @@ namespace MeldaLix.UserInterface
             listViewWallsInRevitProject.Items.Clear();
             foreach (Element element in walls)
             {
-                double doubelWallThickness = ((Wall)element).Width;
-                int wallthickness = System.Convert.ToInt32(doubelWallThickness * 304.8);
+                int wallthickness = System.Convert.ToInt32(((Wall)element).Width * 304.8);
 
 
                 string[] infos = getLookUpParameter(element);
@@ -266,10 +264,10 @@ namespace MeldaLix.UserInterface
                                 element.Name,
                                 wallthickness,
                                 infos[6],
-                                infos[1].ToString(),
-                                infos[2].ToString(),
-                                infos[3].ToString(),
-                                infos[7].ToString(),
+                                infos[1],
+                                infos[2],
+                                infos[3],
+                                infos[7],
                                 infos[4],
                                 infos[8],
                                 infos[5]);
@@ -285,9 +283,9 @@ namespace MeldaLix.UserInterface
                             element.Name,
                             wallthickness,
                             infos[6],
-                            infos[1].ToString(),
-                            infos[2].ToString(),
-                            infos[3].ToString(),
+                            infos[1],
+                            infos[2],
+                            infos[3],
                             infos[7],
                             infos[4],
                             infos[8],
@@ -305,101 +303,101 @@ namespace MeldaLix.UserInterface
         /// <summary>
         /// This method reads the lookup parameters of an element and returns them.
         /// </summary>
-        /// <param name="e"> An element from which the lookup parameter should be retrieved.</param>
+        /// <param name="element"> An element from which the lookup parameter should be retrieved.</param>
         /// <returns> The values in a string[] in this order: id, length, thickness, height, bulk density class, current use, product type, strength class, thermal conductivity </returns>
-        private string[] getLookUpParameter(Element e)
+        private string[] getLookUpParameter(Element element)
         {
-            string[] v = new string[9];
+            string[] values = new string[9];
             try
             {
-                if (e.LookupParameter("KS_ID").AsValueString() != null &&
-                    e.LookupParameter("KS_ID").AsValueString() != "0")
+                if (element.LookupParameter("KS_ID").AsValueString() != null &&
+                    element.LookupParameter("KS_ID").AsValueString() != "0")
                 {
-                    v[0] = e.LookupParameter("KS_ID").AsValueString();
+                    values[0] = element.LookupParameter("KS_ID").AsValueString();
                 }
                 else
                 {
-                    v[0] = "";
+                    values[0] = "";
                 }
 
-                if (e.LookupParameter("Abmessung_Länge l").AsValueString() != null &&
-                    e.LookupParameter("Abmessung_Länge l").AsValueString() != "0")
+                if (element.LookupParameter("Abmessung_Länge l").AsValueString() != null &&
+                    element.LookupParameter("Abmessung_Länge l").AsValueString() != "0")
                 {
-                    v[1] = e.LookupParameter("Abmessung_Länge l").AsValueString();
+                    values[1] = element.LookupParameter("Abmessung_Länge l").AsValueString();
                 }
                 else
                 {
-                    v[1] = "";
+                    values[1] = "";
                 }
 
-                if (e.LookupParameter("Abmessung_Breite b").AsValueString() != null &&
-                    e.LookupParameter("Abmessung_Breite b").AsValueString() != "0")
+                if (element.LookupParameter("Abmessung_Breite b").AsValueString() != null &&
+                    element.LookupParameter("Abmessung_Breite b").AsValueString() != "0")
                 {
-                    v[2] = e.LookupParameter("Abmessung_Breite b").AsValueString();
+                    values[2] = element.LookupParameter("Abmessung_Breite b").AsValueString();
                 }
                 else
                 {
-                    v[2] = "";
+                    values[2] = "";
                 }
 
-                if (e.LookupParameter("Abmessung_Höhe h").AsValueString() != null &&
-                    e.LookupParameter("Abmessung_Höhe h").AsValueString() != "0")
+                if (element.LookupParameter("Abmessung_Höhe h").AsValueString() != null &&
+                    element.LookupParameter("Abmessung_Höhe h").AsValueString() != "0")
                 {
-                    v[3] = e.LookupParameter("Abmessung_Höhe h").AsValueString();
+                    values[3] = element.LookupParameter("Abmessung_Höhe h").AsValueString();
                 }
                 else
                 {
-                    v[3] = "";
+                    values[3] = "";
                 }
 
-                if (e.LookupParameter("Rohdichteklasse RDK").AsValueString() != null &&
-                    e.LookupParameter("Rohdichteklasse RDK").AsValueString() != "0")
+                if (element.LookupParameter("Rohdichteklasse RDK").AsValueString() != null &&
+                    element.LookupParameter("Rohdichteklasse RDK").AsValueString() != "0")
                 {
-                    v[4] = e.LookupParameter("Rohdichteklasse RDK").AsValueString();
+                    values[4] = element.LookupParameter("Rohdichteklasse RDK").AsValueString();
                 }
                 else
                 {
-                    v[4] = "";
+                    values[4] = "";
                 }
 
-                if (e.LookupParameter("Bauteiltyp_aktuelle Nutzung").AsString() != null &&
-                    e.LookupParameter("Bauteiltyp_aktuelle Nutzung").AsValueString() != "")
+                if (element.LookupParameter("Bauteiltyp_aktuelle Nutzung").AsString() != null &&
+                    element.LookupParameter("Bauteiltyp_aktuelle Nutzung").AsValueString() != "")
                 {
-                    v[5] = e.LookupParameter("Bauteiltyp_aktuelle Nutzung").AsString();
+                    values[5] = element.LookupParameter("Bauteiltyp_aktuelle Nutzung").AsString();
                 }
                 else
                 {
-                    v[5] = "";
+                    values[5] = "";
                 }
 
-                if (e.LookupParameter("Produktyp").AsString() != null &&
-                    e.LookupParameter("Produktyp").AsValueString() != "")
+                if (element.LookupParameter("Produktyp").AsString() != null &&
+                    element.LookupParameter("Produktyp").AsValueString() != "")
                 {
-                    v[6] = e.LookupParameter("Produktyp").AsString();
+                    values[6] = element.LookupParameter("Produktyp").AsString();
                 }
                 else
                 {
-                    v[6] = "";
+                    values[6] = "";
                 }
 
-                if (e.LookupParameter("Steinfestigkeitsklasse SFK").AsValueString() != null &&
-                    e.LookupParameter("Steinfestigkeitsklasse SFK").AsValueString() != "0")
+                if (element.LookupParameter("Steinfestigkeitsklasse SFK").AsValueString() != null &&
+                    element.LookupParameter("Steinfestigkeitsklasse SFK").AsValueString() != "0")
                 {
-                    v[7] = e.LookupParameter("Steinfestigkeitsklasse SFK").AsValueString();
+                    values[7] = element.LookupParameter("Steinfestigkeitsklasse SFK").AsValueString();
                 }
                 else
                 {
-                    v[7] = "";
+                    values[7] = "";
                 }
 
-                if (e.LookupParameter("Wärmeleitfähigkeit").AsValueString() != null &&
-                    e.LookupParameter("Wärmeleitfähigkeit").AsValueString() != "0")
+                if (element.LookupParameter("Wärmeleitfähigkeit").AsValueString() != null &&
+                    element.LookupParameter("Wärmeleitfähigkeit").AsValueString() != "0")
                 {
-                    v[8] = e.LookupParameter("Wärmeleitfähigkeit").AsValueString();
+                    values[8] = element.LookupParameter("Wärmeleitfähigkeit").AsValueString();
                 }
                 else
                 {
-                    v[8] = "";
+                    values[8] = "";
                 }
             }
             catch
@@ -410,7 +408,7 @@ namespace MeldaLix.UserInterface
                 return null;
             }
 
-            return v;
+            return values;
         }
 
         /// <summary>
@@ -429,16 +427,16 @@ namespace MeldaLix.UserInterface
                     selection.Add(SearchWallCommand.doc.GetElement((item as SearchWindowListElement).elementId));
                 }
                 bool sameWallThickness = true;
-                Wall wallType = selection[0] as Wall;
-                CompoundStructure wallStructure = wallType.WallType.GetCompoundStructure();
-                int indexOfWallElement = wallStructure?.GetFirstCoreLayerIndex() ?? 0;
-                double thickness = wallStructure?.GetLayerWidth(indexOfWallElement) ?? 0;
+                Wall wall = selection[0] as Wall;
+                CompoundStructure wallStructure = wall.WallType.GetCompoundStructure();
+                int coreLayerIndex = wallStructure?.GetFirstCoreLayerIndex() ?? 0;
+                double thickness = wallStructure?.GetLayerWidth(coreLayerIndex) ?? 0;
                 foreach (Element element in selection)
                 {
-                    wallType = element as Wall;
-                    wallStructure = wallType.WallType.GetCompoundStructure();
-                    indexOfWallElement = wallStructure?.GetFirstCoreLayerIndex() ?? 0;
-                    double comparingThickness = wallStructure?.GetLayerWidth(indexOfWallElement) ?? 0;
+                    wall = element as Wall;
+                    wallStructure = wall.WallType.GetCompoundStructure();
+                    coreLayerIndex = wallStructure?.GetFirstCoreLayerIndex() ?? 0;
+                    double comparingThickness = wallStructure?.GetLayerWidth(coreLayerIndex) ?? 0;
                     if (thickness != comparingThickness)
                     {
                         sameWallThickness = false;
@@ -488,14 +486,13 @@ namespace MeldaLix.UserInterface
         /// <param name="e">Provides data for the System.Windows.Controls.Primitives.Selector.SelectionChanged event. </param>
         public void onFilterChanged(object sender, SelectionChangedEventArgs e)
         {
-            List<SearchWindowListElement> compareList = new List<SearchWindowListElement>();
-            compareList = listElementcontainer;
+            List<SearchWindowListElement> compareList = listElementcontainer;
 
             ComboItemInt selectedIntValue =
                 (ComboItemInt)comboBoxComponentType.SelectedItem;
             if (selectedIntValue != null && selectedIntValue.value != -1)
             {
-                compareList = comboCurrentBoxComponentTypeSelectionChanged(compareList, selectedIntValue.value);
+                compareList = comboBoxComponentTypeSelectionChanged(compareList, selectedIntValue.value);
             }
             
             selectedIntValue = (ComboItemInt)comboBoxWallThickness.SelectedItem;
@@ -517,14 +514,14 @@ namespace MeldaLix.UserInterface
             }
 
             List<Element> definiteList = new List<Element>();
-            foreach (var variableName in compareList)
+            foreach (var listElement in compareList)
             {
-                definiteList.Add(SearchWallCommand.doc.GetElement((variableName as SearchWindowListElement).elementId));
+                definiteList.Add(SearchWallCommand.doc.GetElement(listElement.elementId));
             }
             refreshListViewWallsInRevitProject(definiteList);
         }
 
-        private List<SearchWindowListElement> comboCurrentBoxComponentTypeSelectionChanged(
+        private List<SearchWindowListElement> comboBoxComponentTypeSelectionChanged(
             List<SearchWindowListElement>
                 searchWindowListElements, int selectedValue)
         {
@@ -533,11 +530,11 @@ namespace MeldaLix.UserInterface
             {
                 case 0:
                 {
-                    foreach (var variableName in searchWindowListElements)
+                    foreach (var listElement in searchWindowListElements)
                     {
-                        if (variableName.currentUse.Contains("Attika"))
+                        if (listElement.currentUse.Contains("Attika"))
                         {
-                            returnList.Add(variableName);
+                            returnList.Add(listElement);
                         }
                     }
 
@@ -545,11 +542,11 @@ namespace MeldaLix.UserInterface
                 }
                 case 1:
                 {
-                    foreach (var variableName in searchWindowListElements)
+                    foreach (var listElement in searchWindowListElements)
                     {
-                        if (variableName.currentUse.Contains("Außenwand"))
+                        if (listElement.currentUse.Contains("Außenwand"))
                         {
-                            returnList.Add(variableName);
+                            returnList.Add(listElement);
                         }
                     }
 
@@ -557,11 +554,11 @@ namespace MeldaLix.UserInterface
                 }
                 case 2:
                 {
-                    foreach (var variableName in searchWindowListElements)
+                    foreach (var listElement in searchWindowListElements)
                     {
-                        if (variableName.currentUse.Contains("freistehende Wand"))
+                        if (listElement.currentUse.Contains("freistehende Wand"))
                         {
-                            returnList.Add(variableName);
+                            returnList.Add(listElement);
                         }
                     }
 
@@ -569,11 +566,11 @@ namespace MeldaLix.UserInterface
                 }
                 case 3:
                 {
-                    foreach (var variableName in searchWindowListElements)
+                    foreach (var listElement in searchWindowListElements)
                     {
-                        if (variableName.currentUse.Contains("Haustrennwand"))
+                        if (listElement.currentUse.Contains("Haustrennwand"))
                         {
-                            returnList.Add(variableName);
+                            returnList.Add(listElement);
                         }
                     }
 
@@ -581,11 +578,11 @@ namespace MeldaLix.UserInterface
                 }
                 case 4:
                 {
-                    foreach (var variableName in searchWindowListElements)
+                    foreach (var listElement in searchWindowListElements)
                     {
-                        if (variableName.currentUse.Contains("Innenwand"))
+                        if (listElement.currentUse.Contains("Innenwand"))
                         {
-                            returnList.Add(variableName);
+                            returnList.Add(listElement);
                         }
                     }
 
@@ -593,11 +590,11 @@ namespace MeldaLix.UserInterface
                 }
                 case 5:
                 {
-                    foreach (var variableName in searchWindowListElements)
+                    foreach (var listElement in searchWindowListElements)
                     {
-                        if (variableName.currentUse.Contains("Kelleraußenwand"))
+                        if (listElement.currentUse.Contains("Kelleraußenwand"))
                         {
-                            returnList.Add(variableName);
+                            returnList.Add(listElement);
                         }
                     }
 
@@ -605,11 +602,11 @@ namespace MeldaLix.UserInterface
                 }
                 case 6:
                 {
-                    foreach (var variableName in searchWindowListElements)
+                    foreach (var listElement in searchWindowListElements)
                     {
-                        if (variableName.currentUse.Contains("nichttragende Trennwand"))
+                        if (listElement.currentUse.Contains("nichttragende Trennwand"))
                         {
-                            returnList.Add(variableName);
+                            returnList.Add(listElement);
                         }
                     }
 
@@ -617,11 +614,11 @@ namespace MeldaLix.UserInterface
                 }
                 case 7:
                 {
-                    foreach (var variableName in searchWindowListElements)
+                    foreach (var listElement in searchWindowListElements)
                     {
-                        if (variableName.currentUse.Contains("Stützwand"))
+                        if (listElement.currentUse.Contains("Stützwand"))
                         {
-                            returnList.Add(variableName);
+                            returnList.Add(listElement);
                         }
                     }
 
@@ -629,11 +626,11 @@ namespace MeldaLix.UserInterface
                 }
                 case 8:
                 {
-                    foreach (var variableName in searchWindowListElements)
+                    foreach (var listElement in searchWindowListElements)
                     {
-                        if (variableName.currentUse.Contains("Treppenhauswand"))
+                        if (listElement.currentUse.Contains("Treppenhauswand"))
                         {
-                            returnList.Add(variableName);
+                            returnList.Add(listElement);
                         }
                     }
 
@@ -641,11 +638,11 @@ namespace MeldaLix.UserInterface
                 }
                 case 9:
                 {
-                    foreach (var variableName in searchWindowListElements)
+                    foreach (var listElement in searchWindowListElements)
                     {
-                        if (variableName.currentUse.Contains("Unterfangung"))
+                        if (listElement.currentUse.Contains("Unterfangung"))
                         {
-                            returnList.Add(variableName);
+                            returnList.Add(listElement);
                         }
                     }
 
@@ -653,11 +650,11 @@ namespace MeldaLix.UserInterface
                 }
                 case 10:
                 {
-                    foreach (var variableName in searchWindowListElements)
+                    foreach (var listElement in searchWindowListElements)
                     {
-                        if (variableName.currentUse.Contains("Wohnungstrennwand"))
+                        if (listElement.currentUse.Contains("Wohnungstrennwand"))
                         {
-                            returnList.Add(variableName);
+                            returnList.Add(listElement);
                         }
                     }
 
@@ -678,11 +675,11 @@ namespace MeldaLix.UserInterface
         {
             List<SearchWindowListElement> returnList = new List<SearchWindowListElement>();
 
-            foreach (var variableName in searchWindowListElements)
+            foreach (var listElement in searchWindowListElements)
             {
-                if (selectedThickness == variableName.wallthickness)
+                if (selectedThickness == listElement.wallthickness)
                 {
-                    returnList.Add(variableName);
+                    returnList.Add(listElement);
                 }
             }
 
@@ -690,15 +687,15 @@ namespace MeldaLix.UserInterface
         }
         private List<SearchWindowListElement> comboBoxRevitNameSelectionChanged(
             List<SearchWindowListElement>
-                searchWindowListElements, string selectedThickness)
+                searchWindowListElements, string selectedRevitName)
         {
             List<SearchWindowListElement> returnList = new List<SearchWindowListElement>();
 
-            foreach (var variableName in searchWindowListElements)
+            foreach (var listElement in searchWindowListElements)
             {
-                if (selectedThickness.Equals(variableName.revitName))
+                if (selectedRevitName.Equals(listElement.revitName))
                 {
-                    returnList.Add(variableName);
+                    returnList.Add(listElement);
                 }
             }
 
@@ -710,11 +707,11 @@ namespace MeldaLix.UserInterface
         {
             List<SearchWindowListElement> returnList = new List<SearchWindowListElement>();
 
-            foreach (var variableName in searchWindowListElements)
+            foreach (var listElement in searchWindowListElements)
             {
-                if (selectedProducttype.Equals(variableName.productType))
+                if (selectedProducttype.Equals(listElement.productType))
                 {
-                    returnList.Add(variableName);
+                    returnList.Add(listElement);
                 }
             }
 
