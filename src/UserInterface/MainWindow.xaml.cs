@@ -65,7 +65,7 @@ namespace MeldaLix.UserInterface
             InitializeComponent();
             if (container.getCalciumSilicateStonesContainer().Count > 0)
             {
-                this.populateDrownDowns(container.getCalciumSilicateStonesContainer());
+                this.populateDropDowns(container.getCalciumSilicateStonesContainer());
                 this.refreshListViewOBROTRAProducts(container.getCalciumSilicateStonesContainer());
             }
         }
@@ -77,7 +77,7 @@ namespace MeldaLix.UserInterface
             Title = title;
             if (container.getFavoriteCalciumSilicateStonesContainer().Count > 0)
             {
-                this.populateDrownDowns(container.getFavoriteCalciumSilicateStonesContainer());
+                this.populateDropDowns(container.getFavoriteCalciumSilicateStonesContainer());
                 this.refreshListViewOBROTRAProducts(container.getFavoriteCalciumSilicateStonesContainer());
             }
         }
@@ -85,7 +85,7 @@ namespace MeldaLix.UserInterface
         /*
          * Method to populate all drop down menus
          */
-        public void populateDrownDowns(List<CalciumSilicateStone> stones)
+        public void populateDropDowns(List<CalciumSilicateStone> stones)
         {
             this.wallThicknesses = new System.Collections.Generic.List<int>();
             this.bulkDensities = new System.Collections.Generic.List<double>();
@@ -179,9 +179,9 @@ namespace MeldaLix.UserInterface
             this.strengthClasses.Sort();
             this.comboBoxStrengthClass.Items.Clear();
             this.comboBoxStrengthClass.Items.Add(new ComboItemInt("alle", -1));
-            foreach (var stength in this.strengthClasses)
+            foreach (var strength in this.strengthClasses)
             {
-                this.comboBoxStrengthClass.Items.Add(new ComboItemInt(stength.ToString(), stength));
+                this.comboBoxStrengthClass.Items.Add(new ComboItemInt(strength.ToString(), strength));
             }
             this.comboBoxStrengthClass.DisplayMemberPath = "key";
             this.comboBoxStrengthClass.SelectedValuePath = "value";
@@ -476,46 +476,46 @@ namespace MeldaLix.UserInterface
                 filteredList = container.getCalciumSilicateStonesContainer();
             }
 
-            ComboItemInt sizeSelect = comboBoxSize.SelectedItem as ComboItemInt;
-            if (sizeSelect != null && sizeSelect.value != -1)
+            ComboItemInt selectedIntValue = comboBoxSize.SelectedItem as ComboItemInt;
+            if (selectedIntValue != null && selectedIntValue.value != -1)
             {
-                filteredList = this.comboBoxSizeSelectionChanged(filteredList, sizeSelect.value);
+                filteredList = this.comboBoxSizeSelectionChanged(filteredList, selectedIntValue.value);
             }
 
-            sizeSelect = comboBoxComponentType.SelectedItem as ComboItemInt;
-            if (sizeSelect != null && sizeSelect.value != -1)
+            selectedIntValue = comboBoxComponentType.SelectedItem as ComboItemInt;
+            if (selectedIntValue != null && selectedIntValue.value != -1)
             {
-                filteredList = this.comboBoxComponentTypeSelectionChanged(filteredList, sizeSelect.value);
+                filteredList = this.comboBoxComponentTypeSelectionChanged(filteredList, selectedIntValue.value);
             }
 
-            sizeSelect = comboBoxWallThickness.SelectedItem as ComboItemInt;
-            if (sizeSelect != null && sizeSelect.value != -1)
+            selectedIntValue = comboBoxWallThickness.SelectedItem as ComboItemInt;
+            if (selectedIntValue != null && selectedIntValue.value != -1)
             {
-                filteredList = this.comboBoxWallThicknessSelectionChanged(filteredList, sizeSelect.value);
+                filteredList = this.comboBoxWallThicknessSelectionChanged(filteredList, selectedIntValue.value);
             }
 
-            ComboItemDouble densityClassselect = comboBoxBulkDensity.SelectedItem as ComboItemDouble;
-            if (densityClassselect != null && densityClassselect.value != -1)
+            ComboItemDouble selectedDoubleValue = comboBoxBulkDensity.SelectedItem as ComboItemDouble;
+            if (selectedDoubleValue != null && selectedDoubleValue.value != -1)
             {
-                filteredList = this.comboBoxBulkDensitySelectionChanged(filteredList, densityClassselect.value);
+                filteredList = this.comboBoxBulkDensitySelectionChanged(filteredList, selectedDoubleValue.value);
             }
 
-            sizeSelect = comboBoxStrengthClass.SelectedItem as ComboItemInt;
-            if (sizeSelect != null && sizeSelect.value != -1)
+            selectedIntValue = comboBoxStrengthClass.SelectedItem as ComboItemInt;
+            if (selectedIntValue != null && selectedIntValue.value != -1)
             {
-                filteredList = this.comboBoxStrengthClassSelectionChanged(filteredList, sizeSelect.value);
+                filteredList = this.comboBoxStrengthClassSelectionChanged(filteredList, selectedIntValue.value);
             }
 
-            ComboItemString typeselect = comboBoxProductType.SelectedItem as ComboItemString;
-            if (typeselect != null && !typeselect.value.Equals("-1"))
+            ComboItemString selectedStringValue = comboBoxProductType.SelectedItem as ComboItemString;
+            if (selectedStringValue != null && !selectedStringValue.value.Equals("-1"))
             {
-                filteredList = this.comboBoxProductTypeSelectionChanged(filteredList, typeselect.value);
+                filteredList = this.comboBoxProductTypeSelectionChanged(filteredList, selectedStringValue.value);
             }
 
-            densityClassselect = comboBoxThermalConductivity.SelectedItem as ComboItemDouble;
-            if (densityClassselect != null && densityClassselect.value != -1)
+            selectedDoubleValue = comboBoxThermalConductivity.SelectedItem as ComboItemDouble;
+            if (selectedDoubleValue != null && selectedDoubleValue.value != -1)
             {
-                filteredList = this.comboBoxThermalConductivitySelectionChanged(filteredList, densityClassselect.value);
+                filteredList = this.comboBoxThermalConductivitySelectionChanged(filteredList, selectedDoubleValue.value);
             }
             //refresh the listview with the filtered list
             this.refreshListViewOBROTRAProducts(filteredList);
@@ -534,12 +534,12 @@ namespace MeldaLix.UserInterface
 
             if (Title.Equals("Favoriten"))
             {
-                this.populateDrownDowns(container.getFavoriteCalciumSilicateStonesContainer());
+                this.populateDropDowns(container.getFavoriteCalciumSilicateStonesContainer());
                 this.refreshListViewOBROTRAProducts(container.getFavoriteCalciumSilicateStonesContainer());
             }
             else
             {
-                this.populateDrownDowns(container.getCalciumSilicateStonesContainer());
+                this.populateDropDowns(container.getCalciumSilicateStonesContainer());
                 this.refreshListViewOBROTRAProducts(container.getCalciumSilicateStonesContainer());
             }
             
@@ -572,14 +572,11 @@ namespace MeldaLix.UserInterface
                 string materialNameSearchString = "OBROTRA-" + selectedStone.thermalConductivity.ToString().Replace(",", ".");
                 try
                 {
-                    var test = materialElements.Where(materialElement => materialElement.Name == materialNameSearchString);
-                    Material itemToBeUpdated = test.ElementAt(0);
+                    Material itemToBeUpdated = materialElements.Where(materialElement => materialElement.Name == materialNameSearchString).ElementAt(0);
 
 
                     foreach (Element selectedElement in selectedElements)
                     {
-
-                        Parameter filtertype = selectedElement.LookupParameter("Rohdichteklasse RDK");
 
                         //create and start a transaction to set the parameters
                         using (Transaction t = new Transaction(doc, "Set Parameter"))
@@ -808,7 +805,7 @@ namespace MeldaLix.UserInterface
         public List<Element> getSelectElements(UIDocument uidoc, Autodesk.Revit.DB.Document doc)
         {
             System.Collections.Generic.IList<Reference> refList = uidoc.Selection.PickObjects(ObjectType.Element);
-            List<ElementId> elementIds = refList.Cast<Reference>().Select(r => r.ElementId).ToList();
+            List<ElementId> elementIds = refList.Select(r => r.ElementId).ToList();
 
             List<Element> selectedElements = new List<Element>();
             foreach (var elementId in elementIds)
@@ -927,44 +924,44 @@ namespace MeldaLix.UserInterface
             {
                 bool shouldContinue = false;
                 CalciumSilicateStone selectedStone = new CalciumSilicateStone();
-                ComboItemInt typeselect = comboBoxComponentType.SelectedItem as ComboItemInt;
-                if (typeselect != null && typeselect.value != -1)
+                ComboItemInt selectedIntValue = comboBoxComponentType.SelectedItem as ComboItemInt;
+                if (selectedIntValue != null && selectedIntValue.value != -1)
                 {
                     shouldContinue = true;
                 }
 
-                typeselect = comboBoxWallThickness.SelectedItem as ComboItemInt;
-                if (typeselect != null && typeselect.value != -1)
+                selectedIntValue = comboBoxWallThickness.SelectedItem as ComboItemInt;
+                if (selectedIntValue != null && selectedIntValue.value != -1)
                 {
-                    selectedStone.thickness = typeselect.value;
+                    selectedStone.thickness = selectedIntValue.value;
                     shouldContinue = true;
                 }
 
-                ComboItemDouble sscselect = comboBoxBulkDensity.SelectedItem as ComboItemDouble;
-                if (sscselect != null && sscselect.value != -1)
+                ComboItemDouble selectedDoubleValue = comboBoxBulkDensity.SelectedItem as ComboItemDouble;
+                if (selectedDoubleValue != null && selectedDoubleValue.value != -1)
                 {
-                    selectedStone.bulkDensityClass = sscselect.value;
+                    selectedStone.bulkDensityClass = selectedDoubleValue.value;
                     shouldContinue = true;
                 }
 
-                typeselect = comboBoxStrengthClass.SelectedItem as ComboItemInt;
-                if (typeselect != null && typeselect.value != -1)
+                selectedIntValue = comboBoxStrengthClass.SelectedItem as ComboItemInt;
+                if (selectedIntValue != null && selectedIntValue.value != -1)
                 {
-                    selectedStone.strengthClass = typeselect.value;
+                    selectedStone.strengthClass = selectedIntValue.value;
                     shouldContinue = true;
                 }
 
-                ComboItemString xselect = comboBoxProductType.SelectedItem as ComboItemString;
-                if (xselect != null && !xselect.value.Equals("-1"))
+                ComboItemString selectedStringValue = comboBoxProductType.SelectedItem as ComboItemString;
+                if (selectedStringValue != null && !selectedStringValue.value.Equals("-1"))
                 {
-                    selectedStone.productType = xselect.value;
+                    selectedStone.productType = selectedStringValue.value;
                     shouldContinue = true;
                 }
 
-                sscselect = comboBoxThermalConductivity.SelectedItem as ComboItemDouble;
-                if (sscselect != null && sscselect.value != -1)
+                selectedDoubleValue = comboBoxThermalConductivity.SelectedItem as ComboItemDouble;
+                if (selectedDoubleValue != null && selectedDoubleValue.value != -1)
                 {
-                    selectedStone.thermalConductivity = sscselect.value;
+                    selectedStone.thermalConductivity = selectedDoubleValue.value;
                     shouldContinue = true;
                 }
 
@@ -980,8 +977,7 @@ namespace MeldaLix.UserInterface
                         IEnumerable<Material> materialElements = allMaterialsCollector.ToElements().Cast<Material>();
                         string materialNameSearchString = "OBROTRA-" + selectedStone.thermalConductivity.ToString().Replace(",", ".");
 
-                        var test = materialElements.Where(materialElement => materialElement.Name.Contains(materialNameSearchString));
-                        itemToBeUpdated = test.FirstOrDefault();
+                        itemToBeUpdated = materialElements.Where(materialElement => materialElement.Name.Contains(materialNameSearchString)).FirstOrDefault();
                         if (itemToBeUpdated == null)
                         {
                             MessageBox.Show("Bitte binden sie vor der Nutzung des OBROTRA-Addins die für das OBROTRA-Addin benötigten Materialen in das Projekt ein. Hinweise dazu finden sie in der mitgelieferten Bedienungsanleitung", "OBROTRA-Materialien fehlen", MessageBoxButton.OK, MessageBoxImage.Warning);
