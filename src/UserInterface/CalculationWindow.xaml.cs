@@ -36,7 +36,7 @@ namespace MeldaLix.UserInterface
         /// </summary>
         private static BuiltInParameter[] s_skipParameters = new BuiltInParameter[]
         {
-            (BuiltInParameter)(-1001203)
+            BuiltInParameter.ALL_MODEL_MARK
         };
 
         /// <summary>
@@ -89,22 +89,22 @@ namespace MeldaLix.UserInterface
                 using (StreamWriter writetext = new StreamWriter(@location, false, System.Text.Encoding.UTF8))
                 {
                     writetext.WriteLine("ElementID; Produkttyp; Steinmenge; Mörtelmenge; Länge; Breite; Höhe");
-                    foreach (CalculationListElement qi in walls)
+                    foreach (CalculationListElement wall in walls)
                     {
                         // One semicolon-plus-space separated row per wall in list order; the
                         // product type is trimmed, while the numbers use ToString() with the
                         // current culture.
-                        writetext.WriteLine(qi.elementId.ToString() + "; " + qi.productType.Trim() + "; " + qi.stoneAmount.ToString() + "; " + qi.plasterAmount.ToString() + "; " + qi.length.ToString() + "; " + qi.width.ToString() + "; " + qi.height.ToString());
+                        writetext.WriteLine(wall.elementId.ToString() + "; " + wall.productType.Trim() + "; " + wall.stoneAmount.ToString() + "; " + wall.plasterAmount.ToString() + "; " + wall.length.ToString() + "; " + wall.width.ToString() + "; " + wall.height.ToString());
                     }
 
                 }
-                TaskDialog.Show("Erfolg", "Export erfolgreich. Datei gespeichtert unter: " + location.ToString());
+                TaskDialog.Show("Erfolg", "Export erfolgreich. Datei gespeichtert unter: " + location);
 
             }
             else
             {
                 System.Windows.MessageBox.Show("Bitte geben sie einen korrekten Pfad an", "Fehler");
-            };
+            }
 
         }
 
@@ -129,16 +129,16 @@ namespace MeldaLix.UserInterface
                 {
                     row.CreateCell(i).SetCellValue(header[i]);
                 }
-                foreach (CalculationListElement qi in walls)
+                foreach (CalculationListElement wall in walls)
                 {
                     row = sheet.CreateRow(sheet.LastRowNum + 1);
-                    row.CreateCell(0).SetCellValue(qi.elementId.ToString());
-                    row.CreateCell(1).SetCellValue(qi.productType.Trim());
-                    row.CreateCell(2).SetCellValue(qi.stoneAmount);
-                    row.CreateCell(3).SetCellValue(qi.plasterAmount);
-                    row.CreateCell(4).SetCellValue(qi.length);
-                    row.CreateCell(5).SetCellValue(qi.width);
-                    row.CreateCell(6).SetCellValue(qi.height);
+                    row.CreateCell(0).SetCellValue(wall.elementId.ToString());
+                    row.CreateCell(1).SetCellValue(wall.productType.Trim());
+                    row.CreateCell(2).SetCellValue(wall.stoneAmount);
+                    row.CreateCell(3).SetCellValue(wall.plasterAmount);
+                    row.CreateCell(4).SetCellValue(wall.length);
+                    row.CreateCell(5).SetCellValue(wall.width);
+                    row.CreateCell(6).SetCellValue(wall.height);
                 }
                 using (FileStream stream = new FileStream(location, FileMode.Create))
                 {
@@ -222,7 +222,7 @@ namespace MeldaLix.UserInterface
             }
 
             // Adds the schedule to the sheet
-            var scheduleInstance = ScheduleSheetInstance.Create(document, sheet.Id, schedule.Id, insertUnit);
+            ScheduleSheetInstance.Create(document, sheet.Id, schedule.Id, insertUnit);
             transaction.Commit();
         }
 
@@ -257,7 +257,6 @@ namespace MeldaLix.UserInterface
                     if (ShouldSkip(paramId))
                         continue;
 
-                    string GroupName = schedulableField.GetName(document);
                     //Spalten filtern
 
                     if (isOBROTRAScheduleParameter(schedulableField.GetName(document)))
@@ -267,7 +266,7 @@ namespace MeldaLix.UserInterface
                         var field = wallSchedule.Definition.AddField(schedulableField);
 
                         // Parameter-ID explizit prüfen
-                        if (Enum.IsDefined(typeof(BuiltInParameter), (int)paramId.IntegerValue))
+                        if (Enum.IsDefined(typeof(BuiltInParameter), paramId.IntegerValue))
                         {
                             var bip = (BuiltInParameter)paramId.IntegerValue;
                             var storageType = document.get_TypeOfStorage(bip);
@@ -299,9 +298,9 @@ namespace MeldaLix.UserInterface
                             wallSchedule.Definition.AddFilter(filter);
                         }
 
-                        // Sorts and groups rows by the field whose parameter id is -1002050, with
-                        // a header row shown for each group.
-                        if (field.ParameterId == new ElementId((BuiltInParameter)(-1002050)))
+                        // Sorts and groups rows by the type field, with a header row shown for each
+                        // group.
+                        if (field.ParameterId == new ElementId(BuiltInParameter.ELEM_TYPE_PARAM))
                         {
                             // Grouping wall schedule
                             var sortGroupKeyRef = new ScheduleSortGroupField(field.FieldId);
@@ -325,11 +324,11 @@ namespace MeldaLix.UserInterface
             return false;
         }
 
-        private bool isOBROTRAScheduleParameter(string type)
+        private bool isOBROTRAScheduleParameter(string fieldName)
         {
-            foreach (var type1 in scheduleParameters)
+            foreach (var scheduleParameter in scheduleParameters)
             {
-                if (type1.Equals(type))
+                if (scheduleParameter.Equals(fieldName))
                 {
                     return true;
                 }

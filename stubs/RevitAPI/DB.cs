@@ -16,6 +16,8 @@ namespace Autodesk.Revit.DB
 
     public enum BuiltInParameter
     {
+        ALL_MODEL_MARK = -1001203,
+        ELEM_TYPE_PARAM = -1002050,
         HOST_AREA_COMPUTED = -1012805,
         HOST_VOLUME_COMPUTED = -1012806
     }
