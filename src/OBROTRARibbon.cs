@@ -91,10 +91,10 @@ namespace MeldaLix
             calculateMaterial.LargeImage = bitmapInfo;
 
             //Database stuff
-            database.SQLiteDatabaseConnector complete = new database.SQLiteDatabaseConnector();
+            database.SQLiteDatabaseConnector databaseConnector = new database.SQLiteDatabaseConnector();
 
 
-            complete.readCalciumSilicateStone();
+            databaseConnector.readCalciumSilicateStone();
 
             return Result.Succeeded;
 
